@@ -24,7 +24,7 @@ public class UsableItem : MonoBehaviour {
                 {
                     dungeonData.score += 4000;
                 }
-				playerdata.player_has_TreasureMap = true;
+				playerdata.player_has_RoomMap = true;
 				Destroy (gameObject);
 			} else if (transform.tag == "Ammo") {
 				playerdata.mag += 2;
