@@ -56,6 +56,9 @@ public static class Game {
 		sound.AddComponent<AudioSource>();
 	}
 
+	// The rooms that spawn points placed: every room but the start room.
+	public static Transform[] Placed() => Object.FindObjectsOfType<RoomControl>().Where(r => r.gameObject != start).Select(r => r.transform).ToArray();
+
 	public static void Wait(float seconds) {
 		for (float t = 0; t < seconds; t += 0.05f) Engine.Step(0.05f);
 	}
@@ -70,9 +73,9 @@ public static class Game {
 		GameObject item = Object.FindObjectsOfType<UsableItem>()[0].gameObject;
 		player.transform.position = item.transform.position;
 		Wait(0.5f);
-		Vector3[] placed = Object.FindObjectsOfType<RoomControl>().Where(r => r.gameObject != start).Select(r => r.transform.position).ToArray();
+		Transform[] placed = Placed();
 		WriteLine($"Rooms placed: {placed.Length}, number_of_rooms: {dungeon.number_of_rooms}, counter: {Object.FindObjectsOfType<Text>()[0].text}");
-		WriteLine("Positions: " + string.Join(" ", placed.Select(p => $"({p.x}, {p.z})")));
+		WriteLine("Positions: " + string.Join(" ", placed.Select(r => $"({r.position.x}, {r.position.z})")));
 		WriteLine($"Chest lit: {chest.GetComponent<Light>().enabled}, dropped: {item.tag}");
 		WriteLine($"Score: {dungeon.score}, mag: {playerData.mag}, health: {playerData.playerHealth}, room map: {playerData.player_has_RoomMap}");
 		WriteLine($"Sounds found: {Object.FindObjectsOfType<Sound>()[0].sounds.Length}");

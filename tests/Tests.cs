@@ -6,7 +6,6 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class Tests {
-	static Transform[] Placed => Object.FindObjectsOfType<RoomControl>().Select(r => r.transform).Where(r => r != Game.start.transform).ToArray();
 	static bool Open(Transform room) => room.GetComponentInChildren<Spawn_Dungeon>() != null;
 	static UsableItem[] Items => Object.FindObjectsOfType<UsableItem>();
 
@@ -16,23 +15,23 @@ public class Tests {
 		Game.Wait(3);
 		Assert.Empty(Object.FindObjectsOfType<Spawn_Dungeon>());
 		Assert.True(Game.dungeon.number_of_rooms > 15);
-		Assert.Equal(Placed.Length, Game.dungeon.number_of_rooms);
+		Assert.Equal(Game.Placed().Length, Game.dungeon.number_of_rooms);
 	}
 
 	[Fact]
 	public void SpawnPicksByTheCounts() {
 		Game.Build(0, -1, "All", false, 1);
 		Game.Wait(0.2f);
-		Assert.DoesNotContain(Placed, Open);
+		Assert.DoesNotContain(Game.Placed(), Open);
 		Game.Build(100, 200, "All", false, 1);
 		Game.Wait(0.2f);
-		Assert.All(Placed, r => Assert.True(Open(r)));
+		Assert.All(Game.Placed(), r => Assert.True(Open(r)));
 		Game.Build(100, 200, "Top", false, 3);
 		Game.Wait(0.2f);
-		Assert.True(Open(Placed.Single(r => r.position.z == 10)));
+		Assert.True(Open(Game.Placed().Single(r => r.position.z == 10)));
 		Game.Build(0, -1, "All", true, 1);
 		Game.Wait(0.2f);
-		Assert.Contains(Placed, Open);
+		Assert.Contains(Game.Placed(), Open);
 	}
 
 	[Fact]
@@ -41,7 +40,7 @@ public class Tests {
 		Game.Make("Untagged", new Vector3(10, 0, 0)).AddComponent<Collider>();
 		Spawn_Dungeon spawn = Game.start.GetComponentInChildren<Spawn_Dungeon>();
 		Game.Wait(0.2f);
-		Assert.Equal((3, 3), (Game.dungeon.number_of_rooms, Placed.Length));
+		Assert.Equal((3, 3), (Game.dungeon.number_of_rooms, Game.Placed().Length));
 		Game.Wait(0.2f);
 		Assert.Contains(spawn, Object.FindObjectsOfType<Spawn_Dungeon>());
 		Game.Wait(0.2f);
