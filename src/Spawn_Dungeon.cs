@@ -33,11 +33,11 @@ public class Spawn_Dungeon : MonoBehaviour {
                 }
                 else
                 {
-                    if(roomNumber != 1 || roomNumber != 0)
+                    if(roomNumber == 1 || roomNumber == 0)
                         roomNumber = random_int(PossibleRooms.Length);
-                    if(roomNumber != 1 || roomNumber != 0)
+                    if(roomNumber == 1 || roomNumber == 0)
                         roomNumber = random_int(PossibleRooms.Length);
-                    if(roomNumber != 1 || roomNumber != 0)
+                    if(roomNumber == 1 || roomNumber == 0)
                         roomNumber = random_int(PossibleRooms.Length);                }
             }
             //Number of Rooms greater than Minimum Rooms and less than Maximum Rooms
@@ -48,11 +48,10 @@ public class Spawn_Dungeon : MonoBehaviour {
                     roomNumber = random_int(PossibleRooms.Length);
                 }
             }
-            //Number of Rooms graeter than maximum Rooms
-            else if (dungeonData.number_of_rooms > dungeonData.maxRooms)
+            //Number of Rooms at or over maximum Rooms
+            else if (dungeonData.number_of_rooms >= dungeonData.maxRooms)
             {
-                // When the count equals minRooms or maxRooms, no branch applies and the first pick
-                // stays.
+                // When the count equals minRooms, no branch applies and the first pick stays.
                 roomNumber = 0;
             }
         }

@@ -27,8 +27,9 @@ public class Tests {
 		Game.Wait(0.2f);
 		Assert.All(Game.Placed(), r => Assert.True(Open(r)));
 		Game.Build(100, 200, "Top", false, 3);
+		foreach (Spawn_Dungeon s in Object.FindObjectsOfType<Spawn_Dungeon>()) Engine.SetField(s, "PossibleRooms", Game.rooms.Append(Game.rooms[0]).Append(Game.rooms[0]).ToArray());
 		Game.Wait(0.2f);
-		Assert.True(Open(Game.Placed().Single(r => r.position.z == 10)));
+		Assert.Equal(10, Game.Placed().Single(Open).position.z);
 		Game.Build(0, -1, "All", true, 1);
 		Game.Wait(0.2f);
 		Assert.Contains(Game.Placed(), Open);
