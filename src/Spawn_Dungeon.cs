@@ -80,8 +80,7 @@ public class Spawn_Dungeon : MonoBehaviour {
 	private int random_int(float number_f) {
 		// Picks a float in [0, n-1] and rounds it, so the end indices are half as likely as inner
 		// ones. For n=5 the range is 0..4, and index 0 comes only from values below 0.5.
-		int num_int = Mathf.RoundToInt(Random.Range(0.0f,number_f-1f));
-		return num_int;
+		return Mathf.RoundToInt(Random.Range(0.0f,number_f-1f));
 	}
 
 	IEnumerator Dun_Ins(){

@@ -19,8 +19,7 @@ public class TreasureControl : MonoBehaviour {
 
     int RandNum(int min, int number)
     {
-        int value = UnityEngine.Random.Range(min, number);
-        return value;
+        return UnityEngine.Random.Range(min, number);
     }
 	// Use this for initialization
 	void Start () {
